@@ -5,8 +5,9 @@ internal class Laser : SkillBase
     public float Radius;
     public IntRange Damage;
     AttributeController attributes;
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         attributes = gameObject.GetComponentPlugged<AttributeController>();
     }
     /// <summary>

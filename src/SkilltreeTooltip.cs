@@ -21,7 +21,7 @@ public class SkilltreeTooltip : MonoBehaviour
     {
         skilltreeNodeController = gameObject.GetComponentPlugged<SkilltreeNodeController>();
         skilltreeNodeController.SetTooltip(this);
-        title.text = "TODO Get name";
+        title.text = skilltreeNodeController.name;
         WriteStatuses();
     }
 

@@ -18,13 +18,13 @@ namespace DORDAVIO
 
             yield return new WaitForSeconds(1);
 
-            WaveController.SpawnWaveRoutine(level);
+            StartCoroutine(WaveController.SpawnWaveRoutine(level));
         }
 
         private void SkillSelectedHandler()
         {
             Time.timeScale = 1;
-            WaveController.SpawnWaveRoutine(level);
+            StartCoroutine(WaveController.SpawnWaveRoutine(level));
         }
 
         private void WaveCompletedHandler()
@@ -33,7 +33,7 @@ namespace DORDAVIO
             // completed wave raises level and opens the tree.
             if (level >= 2)
             {
-                WaveController.SpawnWaveRoutine(level);
+                StartCoroutine(WaveController.SpawnWaveRoutine(level));
             }
             else
             {

@@ -18,13 +18,6 @@ namespace DORDAVIO
         /// </summary>
         private int amountPerWave => 3 + waveIndex;
 
-        private IEnumerator Start()
-        {
-            yield return new WaitForSeconds(3);
-
-            yield return SpawnWaveRoutine(waveIndex);
-        }
-
         public IEnumerator SpawnWaveRoutine(int waveIndex)
         {
             yield return new WaitForSeconds(3);
@@ -69,12 +62,13 @@ namespace DORDAVIO
         {
             enemyWave.Remove(enemy);
 
-            // The last death in a wave raises the index and starts the next wave.
+            // The last death in a wave raises the index and reports the wave completed; GameController
+            // starts the next one.
             if (enemyWave.Count <= 0)
             {
                 waveIndex++;
 
-                StartCoroutine(SpawnWaveRoutine(waveIndex));
+                WaveCompleted?.Invoke();
             }
         }
     }
