@@ -130,8 +130,11 @@ namespace UnityEngine
         {
             var key = (target.GetType(), name, args.Length);
             if (!methods.TryGetValue(key, out var method))
+            {
                 for (var t = key.Item1; t != null && method == null; t = t.BaseType)
-                    method = methods[key] = t.GetMethods(Members).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+                    method = t.GetMethods(Members).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+                methods[key] = method;
+            }
             return method?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
