@@ -57,7 +57,7 @@ namespace UnityEngine
             Time.deltaTime = seconds * Time.timeScale;
             now += Time.deltaTime;
             (Input.down, Input.pressed) = (Input.pressed, new HashSet<object>());
-            var behaviours = Scene<MonoBehaviour>(true).ToList();
+            var behaviours = Scene<MonoBehaviour>(true);
             if (!loaded)
             {
                 loaded = true;
@@ -82,7 +82,7 @@ namespace UnityEngine
         }
 
         /// <summary>The components of the scene's active objects, or of all its objects.</summary>
-        internal static IEnumerable<T> Scene<T>(bool inactiveToo = false) =>
+        internal static List<T> Scene<T>(bool inactiveToo = false) =>
             objects.Where(g => g.inScene && (inactiveToo || g.activeInHierarchy)).SelectMany(g => g.components.OfType<T>()).ToList();
 
         internal static T Attach<T>(GameObject gameObject, T component) where T : Component
@@ -173,7 +173,7 @@ namespace UnityEngine
             {
                 foreach (var child in g.transform.children.ToList()) Kill(child.gameObject);
                 foreach (var c in g.components.ToList()) Kill(c);
-                g.transform.parent?.children.Remove(g.transform);
+                g.transform.Join(null);
                 objects.Remove(g);
             }
             else if (target is MonoBehaviour b)
@@ -199,8 +199,7 @@ namespace UnityEngine
             foreach (var (from, to) in map.Where(p => p.Key is Component))
                 foreach (var f in Fields(from.GetType()).Where(Serialized))
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
-            root.transform.parent = parent;
-            parent?.children.Add(root.transform);
+            root.transform.Join(parent);
             if (position != null) root.transform.position = position.Value;
             if (rotation != null) root.transform.rotation = rotation.Value;
             SyncTree(root.transform);
@@ -215,11 +214,7 @@ namespace UnityEngine
             foreach (var c in original.components.Skip(1))
                 map[c] = Attach(copy, (Component)Activator.CreateInstance(c.GetType(), true));
             foreach (var child in original.transform.children)
-            {
-                var childCopy = Copy(child.gameObject, map);
-                childCopy.transform.parent = copy.transform;
-                copy.transform.children.Add(childCopy.transform);
-            }
+                Copy(child.gameObject, map).transform.Join(copy.transform);
             return copy;
         }
 

@@ -146,11 +146,17 @@ namespace UnityEngine
         public void SetParent(Transform newParent)
         {
             var (worldPosition, worldRotation) = (position, rotation);
+            Join(newParent);
+            (position, rotation) = (worldPosition, worldRotation);
+            Host.SyncTree(this);
+        }
+
+        /// <summary>Moves this into the new parent's children, keeping the local pose.</summary>
+        internal void Join(Transform newParent)
+        {
             parent?.children.Remove(this);
             parent = newParent;
             newParent?.children.Add(this);
-            (position, rotation) = (worldPosition, worldRotation);
-            Host.SyncTree(this);
         }
     }
 
