@@ -17,7 +17,8 @@ public class NodeShadowController : MonoBehaviour
 
 	public void Awake()
 	{
-		controller.OnChangedState += UpdateShadow;
+		if (controller)
+			controller.OnChangedState += UpdateShadow;
 	}
 	public void Start()
     {

@@ -32,6 +32,7 @@ public class SkilltreeManager : MonoBehaviour
     [ContextMenu(nameof(StartBuyTime))]
     public void StartBuyTime()
     {
+        if(lookingCoroutine != null) StopCoroutine(lookingCoroutine);
         lookingCoroutine = StartCoroutine(LookForTrees());
     }
 

@@ -31,7 +31,7 @@ public class GameTests : Play
         var panel = Scene.Game().SkillTreeController.SkillTreePanel;
         Host.Run(4);
         Assert.Empty(Object.FindObjectsOfType<Enemy>());
-        Host.Run(.1f);
+        Host.Run(.6f);
         Assert.Equal((2, 110), Wave());
         Clear();
         Assert.Equal((0f, true), (Time.timeScale, panel.activeSelf));
@@ -40,7 +40,7 @@ public class GameTests : Play
         gun.onClick.Invoke();
         Assert.Equal("Gun(Clone)", player.ShootSkill.name);
         Assert.Equal((false, false, 1f), (gun.interactable, panel.activeSelf, Time.timeScale));
-        Host.Run(3.2f);
+        Host.Run(6.6f);
         Assert.Equal((7, 80), Wave());
     }
 
@@ -50,17 +50,17 @@ public class GameTests : Play
         Scene.Camera();
         Scene.Player();
         var panel = Scene.Game().SkillTreeController.SkillTreePanel;
-        Host.Run(4.1f);
+        Host.Run(4.6f);
         foreach (var (skill, wave) in new[] { ("Spin", (7, 80)), ("Swing", (14, 50)) })
         {
             Clear();
             panel.GetComponentsInChildren<Button>().First(b => b.name == skill).onClick.Invoke();
-            Host.Run(3.3f);
+            Host.Run(3.1f + wave.Item1 / 2f);
             Assert.Equal(wave, Wave());
         }
         Clear();
         Assert.Equal((1f, false), (Time.timeScale, panel.activeSelf));
-        Host.Run(3.4f);
+        Host.Run(11.6f);
         Assert.Equal((17, 80), Wave());
     }
 

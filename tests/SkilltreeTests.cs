@@ -51,6 +51,12 @@ public class SkilltreeTests : Play
         Assert.Equal("DEN", child.GetTooltipState());
         Assert.True(root.TryActivate());
         Assert.Equal(("ACT", "BUY", Color.gray), (root.GetTooltipState(), child.GetTooltipState(), line.startColor));
+
+        var manager = player.GetComponent<SkilltreeManager>();
+        manager.StartBuyTime();
+        manager.EndBuyTime();
+        Host.Run(.3f);
+        Assert.Empty(child.GetComponentsInChildren<TMP_Text>());
     }
 
     [Fact]

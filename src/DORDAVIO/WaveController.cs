@@ -54,7 +54,7 @@ namespace DORDAVIO
 
                 health.Died += (x) => EnemyDiedHandler(x.gameObject);
 
-                yield return new WaitForSeconds((int)UnityEngine.Random.value/2f);
+                yield return new WaitForSeconds(UnityEngine.Random.value/2f);
             }
         }
 
