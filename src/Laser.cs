@@ -21,9 +21,9 @@ internal class Laser : SkillBase
         var hitList = Physics2D.LinecastAll(startPosition, endPosition);
         foreach (var hit in hitList)
         {
-            if(hit.collider.TryGetComponent<Enemy>(out var ref_script)) 
+            if(hit.collider.TryGetComponent<Enemy>(out var enemy)) 
             {
-                ref_script.GetComponent<Health>().TakeDamage(attributes.GetIntValue(AttributeType.Damage, Damage.Random));
+                enemy.GetComponent<Health>().TakeDamage(attributes.GetIntValue(AttributeType.Damage, Damage.Random));
             }
         }
         // Releases the lock taken in CastInternal, so the caster stands still for the whole cast.

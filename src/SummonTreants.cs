@@ -38,7 +38,7 @@ public class SummonTreants : SkillBase
         // Allies sit evenly on a ring of radius 1 around the mouse, starting straight up. With 3
         // allies the step is 120 degrees.
         Quaternion targetRotation = Quaternion.AngleAxis(360 / summonAmmount, Vector3.forward);
-        Vector3 spawnPosition = player.GetMousePosition();
+        Vector3 ringCenter = player.GetMousePosition();
         Vector3 direction = Vector3.up;
         // The dial runs for Cooldown, the same span ApplyEffect has just set on NextCastTime.
         cooldownUI?.CooldownAnimation(Cooldown);
@@ -47,19 +47,19 @@ public class SummonTreants : SkillBase
         // allies, spaced for 2.5.
         for (int i = 0; i < summonAmmount; i++)
         {
-            Ray2D randomRay = new Ray2D(spawnPosition, direction);
-            Vector3 randomPosition = randomRay.GetPoint(1);
+            Ray2D ray = new Ray2D(ringCenter, direction);
+            Vector3 treantPosition = ray.GetPoint(1);
             direction = targetRotation * direction;
-            var spawned = Instantiate(treantPrefab, randomPosition, Quaternion.identity);
+            var spawned = Instantiate(treantPrefab, treantPosition, Quaternion.identity);
             spawned.team = health.team;
             // Each ally is forced to die after treantDuration seconds. The method is called by
             // name.
             spawned.Invoke("ForceDeath", treantDuration);
 
             // The ally's Health and Damage receive the caster's treant-specific modifiers.
-            var ref_attributes = spawned.GetComponent<AttributeController>();
-            ref_attributes.AddAttributeValue(AttributeType.Health, attributes.GetAttributeModifiers(AttributeType.TreantHP));
-            ref_attributes.AddAttributeValue(AttributeType.Damage, attributes.GetAttributeModifiers(AttributeType.Treant_Damage));
+            var treantAttributes = spawned.GetComponent<AttributeController>();
+            treantAttributes.AddAttributeValue(AttributeType.Health, attributes.GetAttributeModifiers(AttributeType.TreantHP));
+            treantAttributes.AddAttributeValue(AttributeType.Damage, attributes.GetAttributeModifiers(AttributeType.Treant_Damage));
         }
     }
 
