@@ -50,7 +50,7 @@ public class SkilltreeManager : MonoBehaviour
         while(true)
         {
             yield return new WaitForSeconds(0.1f);
-            var IsTargetFound = TargetSelectionHelper.TryGetClosestInRadius<SkilltreeNodeController>(transform.position, plantRadius, out var closestNode);
+            TargetSelectionHelper.TryGetClosestInRadius<SkilltreeNodeController>(transform.position, plantRadius, out var closestNode);
             if(selectedNode != closestNode)
             {
                 if(selectedNode) selectedNode.HideTooltip();
