@@ -13,12 +13,9 @@ namespace DORDAVIO
         public int DistanceFromCenter = 32;
         private List<GameObject> enemyWave = new List<GameObject>();
         private int waveIndex;
-        /// <summary>
-        /// Reads the field, not the SpawnWaveRoutine parameter of the same name.
-        /// </summary>
         private int amountPerWave => 3 + waveIndex;
 
-        public IEnumerator SpawnWaveRoutine(int waveIndex)
+        public IEnumerator SpawnWaveRoutine(int level)
         {
             yield return new WaitForSeconds(3);
 
@@ -30,9 +27,9 @@ namespace DORDAVIO
 
             enemyWave.Clear();
 
-            // Count is (3 + field index) * (1 + parameter index) - 1. With both equal, wave 0
+            // Count is (3 + waveIndex) * (1 + level) - 1. With both equal, wave 0
             // spawns 2 enemies and wave 1 spawns 7.
-            for (int i = 0; i < amountPerWave * (1 + waveIndex) - 1; i++)
+            for (int i = 0; i < amountPerWave * (1 + level) - 1; i++)
             {
                 // A normalized random direction puts every spawn on a circle of radius
                 // DistanceFromCenter around this object.
@@ -46,11 +43,11 @@ namespace DORDAVIO
 
                 // Integer division: wave 0 adds 3/1*30 = 90, wave 1 adds 4/2*30 = 60 and wave 2
                 // adds 5/3*30 = 30 to both max and current health.
-                health.Range.End += amountPerWave/(waveIndex+1) * 30;
-                health.Current = health.Current + amountPerWave/(waveIndex+1) * 30;
+                health.Range.End += amountPerWave/(level+1) * 30;
+                health.Current = health.Current + amountPerWave/(level+1) * 30;
 
-                // Each wave adds 0.2 to the enemy's base speed.
-                spawn.GetComponent<MovementController>().baseSpeed += .2f*waveIndex;
+                // Each level adds 0.2 to the enemy's base speed.
+                spawn.GetComponent<MovementController>().baseSpeed += .2f*level;
 
                 health.Died += (x) => EnemyDiedHandler(x.gameObject);
 
