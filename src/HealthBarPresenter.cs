@@ -12,20 +12,20 @@ public class HealthBarPresenter : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        Health.DamageTaken += DamageTakenHandler;
-        Health.Healed += DamageTakenHandler;
+        Health.DamageTaken += HealthChangedHandler;
+        Health.Healed += HealthChangedHandler;
     }
 
     private void OnDisable()
     {
-        Health.DamageTaken -= DamageTakenHandler;
-        Health.Healed -= DamageTakenHandler;
+        Health.DamageTaken -= HealthChangedHandler;
+        Health.Healed -= HealthChangedHandler;
     }
 
     /// <summary>
     /// Healing also uses this handler, and the bar always redraws from Health's current state.
     /// </summary>
-    private void DamageTakenHandler(Health health, int _)
+    private void HealthChangedHandler(Health health, int _)
     {
         HealthBar.UpdateBar(health.Current, health.Minimum, health.Maximum, true);
     }

@@ -101,12 +101,12 @@ public class NodeLinkController : MonoBehaviour
     }
 
     /// <summary>
-    /// An endpoint whose node is the child is skipped. The endEndpoint overwrites any father found
+    /// An endpoint whose node is the child is skipped. The end point overwrites any father found
     /// at the start point. A missing node throws when subscribing.
     /// </summary>
-    private void TryFather(Transform transform)
+    private void TryFather(Transform point)
     {
-        var foundNode = transform.gameObject.GetComponentPlugged<SkilltreeNodeController>();
+        var foundNode = point.gameObject.GetComponentPlugged<SkilltreeNodeController>();
 
         if (foundNode == childNodeController)
         {

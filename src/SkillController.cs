@@ -9,8 +9,8 @@ public class SkillController : MonoBehaviour
     public void Update()
     {
         // At most one autocast skill starts per frame, and the first in registration order wins.
-        var autocastSkill = ActiveSkills.Where(x => x.IsAutoCast);
-        foreach (var skill in autocastSkill)
+        var autocastSkills = ActiveSkills.Where(x => x.IsAutoCast);
+        foreach (var skill in autocastSkills)
         {
             if(skill.TryCast()) return;
         }

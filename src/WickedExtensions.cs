@@ -22,9 +22,9 @@ public static class WickedExtensions
         return default;
     }
 
-    public static bool IsEmpty<T>(this List<T> enumerable)
+    public static bool IsEmpty<T>(this List<T> list)
     {
-        return enumerable.Count == 0;
+        return list.Count == 0;
     }
 
     public static T GetComponentPlugged<T>(this GameObject gameObject) where T : Component
